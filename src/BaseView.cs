@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Screen callback taking any number of untyped arguments.
-/// </summary>
-public delegate void Callback(params object[] vars);
-/// <summary>
 /// 此类为基类，搭建框架用的，请勿在此类添加新方法。
 /// </summary>
 public class BaseView : MonoBehaviour {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
 
-public enum MoveCameraState{wait,UP,Down};
 
 public class Player : MonoBehaviour {
 	static public Player _Ins;
