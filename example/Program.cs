@@ -120,12 +120,10 @@ public static class GameHost
         var sb = new StringBuilder();
         foreach (var text in Find("UI_Manager").GetComponentsInChildren<Text>())
             sb.AppendLine(EngineHost.PathOf(text.gameObject) + ": " + text.text);
-        foreach (var name in new[] { "Player/Ball", "Basket0", "Basket1", "Basket2", "MainCamera" })
-        {
-            var go = Find(name);
-            if (go.activeInHierarchy)
-                sb.AppendLine($"{EngineHost.PathOf(go)} at {(Vector2)go.transform.position}");
-        }
+        foreach (var root in EngineHost.Roots)
+            foreach (var t in root.GetComponentsInChildren<Transform>())
+                if (t.name == "Ball" || t.name.StartsWith("Basket") || t.name == "MainCamera")
+                    sb.AppendLine($"{EngineHost.PathOf(t.gameObject)} at {(Vector2)t.position}");
         return sb.ToString();
     }
 

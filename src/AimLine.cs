@@ -57,18 +57,18 @@ public class AimLine : MonoBehaviour {
             float MaxX = Axis_x - transform.localPosition.x;
             float MinX = -Axis_x - transform.localPosition.x;
 
-            if (XDis > MaxX)
+            if (XDis > Axis_x)
             { //如果预测点超出了最大点   则进行修正
 
-                x = 2 * (MaxX - transform.localPosition.x) - x;
+                x = 2 * MaxX - x;
             }
-            else if (XDis < MinX)
+            else if (XDis < -Axis_x)
             {
-                x = (MinX - transform.localPosition.x) * 2 - x;
+                x = MinX * 2 - x;
             }
 
             float y;
-            if (XDis > MaxX || XDis < MinX)
+            if (XDis > Axis_x || XDis < -Axis_x)
             {
                 y = velocity.y * Time - DefiniteNumber * Gravity * Time * Time;
             }

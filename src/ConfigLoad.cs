@@ -559,7 +559,5 @@ public class ConfigLoad : MonoBehaviour
                 GameData.ThemeRoleList[i].IsOpne = PlayerPrefs.GetInt(Identification + "Theme_IsOpne" + i);
             }
         }
-        // Always resets the language to 0 after loading, whatever value was saved.
-        GameData.Language = 0;
     }
 }

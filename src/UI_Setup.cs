@@ -151,8 +151,6 @@ public class UI_Setup : BaseView {
 
 	void OpenVibrate()
 	{
-		// Vibration changes are not saved here; they persist only when something else calls
-		// WriteGameData.
 		if (GameData.IsOpenVibrate > 0) {
 			OpenVibrateText.text = GameData.Language_List [GameData.Language].OFF;
 			OpenVibrateText.transform.localPosition = new Vector3 (OpenTextPosition, 0, 0);
@@ -166,6 +164,8 @@ public class UI_Setup : BaseView {
 			VibrateButton.transform.DOLocalMove (new Vector3 (ButtonPosition, 0, 0), 0.2f);
 			GameData.IsOpenVibrate = 1;
 		}
+		// Vibration changes are saved right away, as music changes are.
+		ConfigLoad.WriteGameData ();
 	}
 
 	void SwitchLanguge0(){

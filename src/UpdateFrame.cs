@@ -23,5 +23,14 @@ public class UpdateFrame : MonoBehaviour
 
     void Update()
     {
+        // Counts the frames and shows the rate once every measuring period.
+        m_FpsAccumulator++;
+        if (Time.realtimeSinceStartup > m_FpsNextPeriod)
+        {
+            m_CurrentFps = (int)(m_FpsAccumulator / fpsMeasurePeriod);
+            m_FpsAccumulator = 0;
+            m_FpsNextPeriod += fpsMeasurePeriod;
+            m_Text.text = string.Format(display, m_CurrentFps);
+        }
     }
 }
