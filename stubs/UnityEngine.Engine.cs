@@ -97,7 +97,7 @@ namespace UnityEngine
         {
             float dt = 1f / 30f;
             Time.frameCount++;
-            Time.realtimeSinceStartup += dt;
+            Time.realtimeSinceStartup = Time.frameCount / 30f;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.NextFrame();
