@@ -9,7 +9,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Linear, OutQuad, OutCubic }
+    public enum Ease { Linear, OutCubic }
     public enum LoopType { Restart, Yoyo }
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
@@ -20,7 +20,7 @@ namespace DG.Tweening
         internal float delay, elapsed, lastLocal;
         internal int loops = 1, loop;
         internal LoopType loopType;
-        internal Ease ease = Ease.OutQuad;
+        internal Ease ease = Ease.Linear;
         internal bool relative, started, done, killed, active = true, hasTarget;
         internal UnityEngine.Object target;
 
@@ -110,7 +110,6 @@ namespace DG.Tweening
         readonly List<(Tween t, float at)> items = new List<(Tween, float)>();
         float tail, lastAt, pos;
 
-        internal Sequence() { ease = Ease.Linear; }
 
         public override float Duration()
         {
@@ -198,7 +197,7 @@ namespace DG.Tweening
         internal static float Eval(Ease e, float x)
         {
             float r = 1f - x;
-            return e == Ease.Linear ? x : e == Ease.OutCubic ? 1f - r * r * r : 1f - r * r;
+            return e == Ease.OutCubic ? 1f - r * r * r : x;
         }
 
         internal static T Add<T>(T t) where T : Tween
