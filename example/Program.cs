@@ -118,8 +118,13 @@ public static class GameHost
     public static string Show()
     {
         var sb = new StringBuilder();
-        foreach (var text in Find("UI_Manager").GetComponentsInChildren<Text>())
-            sb.AppendLine(EngineHost.PathOf(text.gameObject) + ": " + text.text);
+        foreach (var node in Find("UI_Manager").GetComponentsInChildren<Transform>())
+        {
+            var text = node.GetComponent<Text>();
+            var image = node.GetComponent<Image>();
+            if (text != null || image?.sprite != null)
+                sb.AppendLine(EngineHost.PathOf(node.gameObject) + ": " + (text != null ? text.text : "[" + image.sprite.name.Replace("(Clone)", "") + "]"));
+        }
         foreach (var root in EngineHost.Roots)
             foreach (var t in root.GetComponentsInChildren<Transform>())
                 if (t.name == "Ball" || t.name.StartsWith("Basket") || t.name == "MainCamera")

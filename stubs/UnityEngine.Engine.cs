@@ -224,6 +224,8 @@ namespace UnityEngine
 
         public static void SetMouse(bool pressed, Vector3 position) { Input.mouseHeld = pressed; Input.mousePosition = position; }
 
+        public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
+
         public static void SetKey(KeyCode key, bool held) { if (held) Input.keysHeld.Add(key); else Input.keysHeld.Remove(key); }
 
         /// <summary>A UI click: the node's Button, else its pointer handlers (down, up, click).</summary>

@@ -17,6 +17,7 @@ namespace UnityEngine
 
         static Type TypeNamed(string name)
         {
+            if (types != null && !types.ContainsKey(name)) types = null;
             types ??= AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .Where(t => typeof(Component).IsAssignableFrom(t)).GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
             return types.TryGetValue(name, out var t) ? t : throw new InvalidDataException("No component type named " + name);
@@ -24,7 +25,6 @@ namespace UnityEngine
 
         internal static GameObject Read(string file, bool asset)
         {
-            types = null;
             var nodes = new Dictionary<string, GameObject>();
             var values = new List<(GameObject node, string type, string field, string value)>();
             GameObject node = null;

@@ -32,8 +32,9 @@ namespace UnityEngine
         internal static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>(), keysNow = new HashSet<KeyCode>();
         internal static bool mouseHeld, mouseBefore, mouseNow;
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        internal static Touch[] touches = new Touch[0];
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => touches[index];
 
         internal static void NextFrame()
         {
@@ -45,6 +46,7 @@ namespace UnityEngine
         {
             keysHeld.Clear(); keysBefore.Clear(); keysNow.Clear();
             mouseHeld = mouseBefore = mouseNow = false;
+            touches = new Touch[0];
             mousePosition = Vector3.zero;
         }
 
