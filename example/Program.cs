@@ -15,6 +15,7 @@ using UnityEngine.UI;
 public static class GameHost
 {
     static List<(FieldInfo field, object value)> launchState;
+    static bool ended;
 
     /// <summary>A fresh start of the app: no objects, the game's static state as at launch, prefs read from the file.</summary>
     public static void Boot(string prefsFile)
@@ -28,6 +29,7 @@ public static class GameHost
                 .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToList();
         }
         foreach (var (field, value) in launchState) field.SetValue(null, Copy(value));
+        ended = false;
         EngineHost.LoadScene(Path.Combine(AppContext.BaseDirectory, "Scene.prefab"));
     }
 
@@ -42,14 +44,15 @@ public static class GameHost
     /// <summary>Runs one frame; a quit asked for in it ends the app.</summary>
     public static void Frame()
     {
-        if (EngineHost.QuitRequested) return;
-        EngineHost.Frame();
+        if (!EngineHost.QuitRequested) EngineHost.Frame();
         if (EngineHost.QuitRequested) Shutdown();
     }
 
     /// <summary>What the player does when the app ends: OnApplicationQuit to every script, then the prefs saved.</summary>
     public static void Shutdown()
     {
+        if (ended) return;
+        ended = true;
         EngineHost.Broadcast("OnApplicationQuit");
         PlayerPrefs.Save();
     }
@@ -159,6 +162,6 @@ public static class GameHost
             try { Command(line); }
             catch (ArgumentException e) { EngineHost.Out.WriteLine("? " + e.Message); }
         }
-        if (!EngineHost.QuitRequested) Shutdown();
+        Shutdown();
     }
 }
