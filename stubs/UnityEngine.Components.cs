@@ -63,7 +63,6 @@ namespace UnityEngine
     public class Animation : ClipPlayer
     {
         public bool Play(string animation) { Start(animation); return true; }
-        public bool IsPlaying(string name) => CurrentClip == name;
     }
 
     public class Animator : ClipPlayer
@@ -84,7 +83,6 @@ namespace UnityEngine
         public void AddTorque(float torque) { angularVelocity += torque; awake = true; }
         public void Sleep() { awake = false; _velocity = Vector2.zero; angularVelocity = 0; }
         public void WakeUp() { awake = true; }
-        public bool IsAwake() => awake;
 
         internal void Simulate(float dt)
         {

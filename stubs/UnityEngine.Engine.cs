@@ -208,18 +208,6 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Roots => Engine.objects.Where(o => o.transform.parent == null).ToList();
 
-        /// <summary>A root's name, then a path under it: "UI_Manager/UI_Start(Clone)/Setup". Else any object of that name.</summary>
-        public static GameObject Find(string path)
-        {
-            var parts = path.Split(new[] { '/' }, 2);
-            foreach (var root in Roots.Where(r => r.name == parts[0]))
-            {
-                var t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-                if (t != null) return t.gameObject;
-            }
-            return Engine.objects.FirstOrDefault(o => o.name == path && o.activeInHierarchy) ?? Engine.objects.FirstOrDefault(o => o.name == path);
-        }
-
         public static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
         public static void SetMouse(bool pressed, Vector3 position) { Input.mouseHeld = pressed; Input.mousePosition = position; }

@@ -250,8 +250,6 @@ namespace UnityEngine
         public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.invoke != null); }
 
         public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.invoke == methodName); }
-
-        public bool IsInvoking(string methodName) => Engine.timers.Any(t => t.owner == this && t.invoke == methodName);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
