@@ -262,26 +262,23 @@ namespace DG.Tweening
             return t;
         }
 
-        static float S(float v, bool snap) => snap ? (float)Math.Round(v) : v;
-        static Vector3 S(Vector3 v, bool snap) => snap ? new Vector3(S(v.x, true), S(v.y, true), S(v.z, true)) : v;
-
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.position, x => t.position = S(x, snapping), endValue, duration));
+            On(t, DOTween.To(() => t.position, x => t.position = x, endValue, duration));
 
         public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.position.x, x => { var p = t.position; p.x = S(x, snapping); t.position = p; }, endValue, duration));
+            On(t, DOTween.To(() => t.position.x, x => { var p = t.position; p.x = x; t.position = p; }, endValue, duration));
 
         public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.position.y, x => { var p = t.position; p.y = S(x, snapping); t.position = p; }, endValue, duration));
+            On(t, DOTween.To(() => t.position.y, x => { var p = t.position; p.y = x; t.position = p; }, endValue, duration));
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.localPosition, x => t.localPosition = S(x, snapping), endValue, duration));
+            On(t, DOTween.To(() => t.localPosition, x => t.localPosition = x, endValue, duration));
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.localPosition.x, x => { var p = t.localPosition; p.x = S(x, snapping); t.localPosition = p; }, endValue, duration));
+            On(t, DOTween.To(() => t.localPosition.x, x => { var p = t.localPosition; p.x = x; t.localPosition = p; }, endValue, duration));
 
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-            On(t, DOTween.To(() => t.localPosition.y, x => { var p = t.localPosition; p.y = S(x, snapping); t.localPosition = p; }, endValue, duration));
+            On(t, DOTween.To(() => t.localPosition.y, x => { var p = t.localPosition; p.y = x; t.localPosition = p; }, endValue, duration));
 
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) =>
             On(t, DOTween.To(() => t.localScale, x => t.localScale = x, endValue, duration));
