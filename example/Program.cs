@@ -113,7 +113,9 @@ public static class GameHost
 
     public static void Hit(string a, string b)
     {
-        EngineHost.Hit(Find(a), Find(b));
+        GameObject ga = Find(a), gb = Find(b);
+        if (!ga.activeInHierarchy || !gb.activeInHierarchy) throw new ArgumentException((ga.activeInHierarchy ? b : a) + " is not shown");
+        EngineHost.Hit(ga, gb);
         Frame();
     }
 
@@ -125,7 +127,7 @@ public static class GameHost
         {
             var text = node.GetComponent<Text>();
             var image = node.GetComponent<Image>();
-            if (text != null || image?.sprite != null)
+            if ((text != null || image?.sprite != null) && Drawn(node, text ?? (Graphic)image))
                 sb.AppendLine(EngineHost.PathOf(node.gameObject) + ": " + (text != null ? text.text : "[" + image.sprite.name.Replace("(Clone)", "") + "]"));
         }
         foreach (var root in EngineHost.Roots)
@@ -133,6 +135,14 @@ public static class GameHost
                 if (t.name == "Ball" || t.name.StartsWith("Basket") || t.name == "MainCamera")
                     sb.AppendLine($"{EngineHost.PathOf(t.gameObject)} at {(Vector2)t.position}");
         return sb.ToString();
+    }
+
+    /// <summary>A graphic is drawn where no scale along its path is zero and its colour is not fully transparent.</summary>
+    static bool Drawn(Transform node, Graphic graphic)
+    {
+        for (var t = node; t != null; t = t.parent)
+            if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+        return graphic.color.a > 0;
     }
 
     public static void Command(string line)
