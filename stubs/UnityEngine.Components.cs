@@ -102,7 +102,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
-        public Collider2D collider => gameObject.GetComponent<Collider2D>();
         internal Collision2D(GameObject other) { gameObject = other; }
     }
 }

@@ -107,7 +107,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -136,7 +135,6 @@ namespace UnityEngine
 
         public override Transform transform => this;
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Transform parent
@@ -243,13 +241,9 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-
         public void Invoke(string methodName, float time) { Engine.Schedule(this, time, () => Engine.Send(this, methodName, null), methodName); }
 
         public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.invoke != null); }
-
-        public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.invoke == methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

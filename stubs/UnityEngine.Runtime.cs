@@ -81,7 +81,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
 
         public static void Save()
         {
@@ -106,7 +105,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => Pick<T>(Find(path).Select(Asset).FirstOrDefault(a => Pick<T>(a) != null));
-        public static Object Load(string path) => Find(path).Select(Asset).FirstOrDefault();
         public static T[] LoadAll<T>(string path) where T : Object => All(path).Select(Pick<T>).Where(a => a != null).ToArray();
         public static Object[] LoadAll(string path) => All(path).ToArray();
         public static void UnloadUnusedAssets() { }
