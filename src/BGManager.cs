@@ -50,8 +50,8 @@ public class BGManager : MonoBehaviour {
         else
         {
             Theme_Parent.SetActive(true);
-            // Loads Theme<ThemeNum> from Resources; a missing file passes null to Instantiate.
-            Theme_Sprite.sprite = Instantiate(Resources.Load<Sprite>("Sprite/Theme/Theme" + GameData.ThemeNum));
+            // Loads Theme<ThemeNum> from Resources; a missing file leaves no sprite.
+            Theme_Sprite.sprite = Resources.Load<Sprite>("Sprite/Theme/Theme" + GameData.ThemeNum);
         }
 
     }

@@ -156,7 +156,7 @@ public class Ball : MonoBehaviour
     public void SwitchBall()
     {
         // Sprite files are numbered from 1, so BallNum 0 loads qiu01.
-        My_Sprite.sprite = Instantiate(Resources.Load<Sprite>("Sprite/UI1/qiu0" + (GameData.BallNum +1)));
+        My_Sprite.sprite = Resources.Load<Sprite>("Sprite/UI1/qiu0" + (GameData.BallNum +1));
     }
 
     /// <summary>

@@ -134,7 +134,7 @@ public class GameTouch : MonoBehaviour
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
               
-                    EndFingerPos =Vector3.Lerp(EndPosStart, Input.mousePosition, 0.3f);
+                    EndFingerPos =Vector3.Lerp(EndPosStart, Input.GetTouch(0).position, 0.3f);
                 EndPosStart = EndFingerPos;
                 return true;
             }

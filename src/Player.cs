@@ -376,6 +376,7 @@ public class Player : MonoBehaviour {
 			NextLevel_Spacing_X = vNext;
 		}
 		vNext = 9999;
+		Spacing_Y_Weight = 0;
 		for (int i = 0; i < GameData.Spacing_Y_List.Count; i++)
 		{
 			if(NowLevel >= GameData.Spacing_Y_List[i].Level)
@@ -393,15 +394,15 @@ public class Player : MonoBehaviour {
 	}
 	void AddSpecialBasketForLevel()
 	{
-		// Only runs on a level change; it adds items and spacing steps for NowLevel before
-		// NowLevel itself is moved up.
+		// Only runs on a level change; it adds the items and spacing steps of the level reached,
+		// then moves NowLevel up to it.
 		if(NowLevel != GameData.Level)
 		{
             //查找新的等级的普通和特殊篮筐
 			for (int i = 0; i < GameData.SpecialItem_List.Count; i++)
 			{
 
-				if(GameData.SpecialItem_List[i].Level == NowLevel)
+				if(GameData.SpecialItem_List[i].Level == GameData.Level)
 				{
 					SpecialItem vDta = new SpecialItem ();
 					vDta.ID = GameData.SpecialItem_List[i].ID;
@@ -451,9 +452,7 @@ public class Player : MonoBehaviour {
 				//next Level
 				NextLevel_Spacing_Y = vNext;
 			}
-			// NowLevel is looked up through Level_List, so GameData.Level must be a valid index
-			// into it.
-			NowLevel = GameData.Level_List[GameData.Level].Level;
+			NowLevel = GameData.Level;
 		}
 	}
 
@@ -554,7 +553,7 @@ public class Player : MonoBehaviour {
 				NextBasket.transform.localPosition = NewPosition (NowSpecialItemList[vTempID]);
 				cID = NowSpecialItemList[vTempID].ID;
 			}
-			GameData.BasketType = "Type"+NowSpecialItemList[vTempID].ID;
+			GameData.BasketType = "Type"+cID;
 			UmengManager._Ins.StartSpecialBasket(GameData.BasketType);
 			ShowObstacle (cID);
 			// IDs 2 and above are moving or obstacle hoops; ID 1 leaves the accumulated rate in

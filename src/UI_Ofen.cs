@@ -190,7 +190,7 @@ public class UI_Ofen : BaseView {
 		QuitParent.SetActive (false);
 		// Cancels the pending AddHandle so Escape does not become quit after the dialog is
 		// dismissed.
-		CancelInvoke ();
+		CancelInvoke ("AddHandle");
 		GameTouch._InputEscapeEvent = ShowExit;
 	}
 

@@ -77,8 +77,9 @@ public class UI_Relive : BaseView {
 		admobdemo.ADS_Finish = Player._Ins.RePlaceTheBall;
 		admobdemo.ADS_Failed = Player._Ins.LostTheBall;
 		admobdemo.ShowRewardADSVideo ();
+		IsDelTime = false;
 		// The back panel covers the front for a fixed 10 seconds while the ad plays, then the
-		// front returns.
+		// front returns and the countdown goes on.
 		StartCoroutine (ShowBack ());
 	}
 
@@ -88,6 +89,7 @@ public class UI_Relive : BaseView {
 		yield return new WaitForSeconds(10);
 		FrontUI.SetActive (true);
 		BackUI.SetActive (false);
+		IsDelTime = true;
 	}
 
     public override void OnBulid()

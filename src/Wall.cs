@@ -47,7 +47,6 @@ public class Wall :MonoBehaviour
             Effect[EffectID].gameObject.SetActive(true);
             Effect[EffectID].transform.localPosition = temp;
             
-            HideID = EffectID;
             // Child effects are reused in turn, wrapping back to the first after the last.
             EffectID++;
             if (EffectID == Effect.Length)
@@ -60,5 +59,7 @@ public class Wall :MonoBehaviour
     void HideEffect()
     {
         Effect[HideID].gameObject.SetActive(false);
+        // Each hit's effect goes half a second after it, in the order the effects were shown.
+        HideID = (HideID + 1) % Effect.Length;
     }
 }

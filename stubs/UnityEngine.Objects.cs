@@ -243,7 +243,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.Schedule(this, time, () => Engine.Send(this, methodName, null), methodName); }
 
-        public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.invoke != null); }
+        public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.invoke == methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -150,6 +150,18 @@ public class PlayTests
         Assert.Equal("3", Play.Text("UI_Manager/UI_Main/Level/NextLevel/Text"));
         Assert.Equal("BG1", GameHost.Find("BGManager/BG").GetComponent<SpriteRenderer>().sprite.name);
 
+        // Special hoops now come from the reached level's items, not from the next level's.
+        Random.InitState(1);
+        var types = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 4; i++)
+        {
+            GameData.SpecialRate = 1;
+            Play.Score();
+            types.Add(GameData.BasketType);
+        }
+        Assert.Contains("Type2", types);
+        Assert.DoesNotContain("Type3", types);
+
         GameHost.Click("UI_Manager/UI_Main/Pause");
         GameHost.Click("UI_Manager/UI_Stop/MainMenu");
         Assert.True(Play.Shown("UI_Manager/UI_Start/ChoseRole/Gift/NewImage"));

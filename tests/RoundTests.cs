@@ -82,6 +82,8 @@ public class RoundTests
         GameHost.Wait(2.5f);
         Assert.Equal(0.75f, GameHost.Find(Relive + "Countdown/Progress").GetComponent<Image>().fillAmount, 0.01f);
 
+        // The ad is still playing when the countdown would run out.
+        GameHost.Wait(7);
         GameHost.Click(Relive + "Continue/Button");
         Assert.EndsWith("ad: rewarded video\n", Play.Lines);
         GameHost.Wait(1);
@@ -270,7 +272,7 @@ public class RoundTests
         Assert.True(GameTouch.OpenTouch);
         Play.Boot(restart: true);
         GameHost.Wait(3);
-        Assert.Equal("qiu04(Clone)", Play.Ball.My_Sprite.sprite.name);
+        Assert.Equal("qiu04", Play.Ball.My_Sprite.sprite.name);
         Assert.False(Play.Shown("BGManager/Theme"));
     }
 
