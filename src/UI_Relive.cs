@@ -75,7 +75,7 @@ public class UI_Relive : BaseView {
 		// These handlers are overwritten on every tap, so only the most recent revive's outcome is
 		// acted on.
 		admobdemo.ADS_Finish = Player._Ins.RePlaceTheBall;
-		admobdemo.ADS_Failed = Player._Ins.LostTheBall;
+		admobdemo.ADS_Failed = GameOver;
 		admobdemo.ShowRewardADSVideo ();
 		IsDelTime = false;
 		// The back panel covers the front for a fixed 10 seconds while the ad plays, then the

@@ -96,7 +96,7 @@ public class RoundTests
         Assert.False(Play.Shown(Main + "HighScore"));
     }
 
-    /// <summary>Revive needs 3 hoops and round 5 on, once a game; NoNow, the countdown or a second miss end the game; every 5th round an interstitial.</summary>
+    /// <summary>Revive needs 3 hoops and round 5 on, once a game; NoNow, the countdown, a failed ad or a second miss end the game; every 5th round an interstitial.</summary>
     [Fact]
     public void TheMissBranchesReviveOnceOnlyPastThreeHoopsAndFourRoundsAndShowAnInterstitialEveryFifthRound()
     {
@@ -142,6 +142,15 @@ public class RoundTests
         Assert.True(Play.Shown(Main + "HighScore"));
         Assert.Equal(9, GameData.GameRound);
         Assert.Contains("Google_SmashPixel_Round=9", SavedPrefs);
+
+        NextGame();
+        ScoreThenMiss(3);
+        admobdemo.Fail = true;
+        GameHost.Click(Relive + "Continue/Button");
+        GameHost.Wait(1);
+        admobdemo.Fail = false;
+        Assert.False(Play.Shown("UI_Manager/UI_Relive"));
+        Assert.Equal(10, GameData.GameRound);
     }
 
     [Fact]
