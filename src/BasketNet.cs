@@ -53,9 +53,9 @@ public class BasketNet : MonoBehaviour
     {
         // These are assignments, not +=, so whichever hoop called AddHandle last is the only one
         // that gets touch input.
-        GameTouch._InputStartEvent = new GameTouch.nInputDelegate(StartTouch);
-        GameTouch._InputMoveEvent = new GameTouch.nInputDelegate(moveKuang);
-        GameTouch._InputEndEvent = new GameTouch.nInputDelegate(DumpBall);
+        GameTouch._InputStartEvent = StartTouch;
+        GameTouch._InputMoveEvent = moveKuang;
+        GameTouch._InputEndEvent = DumpBall;
     }
 
     void DelHandle()

@@ -238,7 +238,7 @@ public class UI_Customize : BaseView
         // Raises the "+25" label from y = -120 to -60 over 0.3 s after a 0.3 s delay; the coins
         // are added only when this rise completes.
         var show = AddGoldText.transform.DOLocalMoveY(-60, 0.3f);
-        show.SetDelay<Tween>(0.3f);
+        show.SetDelay(0.3f);
         show.onComplete = () =>
         {
             // Takes the old total before adding 25; with 100 coins the label counts from 100 to

@@ -90,9 +90,9 @@ public class UI_Main : BaseView
             // The popup texts are children named "0", "1" and "2". They start fully transparent so
             // nothing shows until a fade-in.
             GetTextArray[i] = GetTextParent.Find(i + "").GetComponent<Text>();
-            Color TextColor = GetTextArray[i].GetComponent<Text>().color;
+            Color TextColor = GetTextArray[i].color;
             TextColor.a = 0;
-            GetTextArray[i].GetComponent<Text>().color = TextColor;
+            GetTextArray[i].color = TextColor;
         }
 
         HighScore = transform.Find("HighScore");
@@ -461,7 +461,7 @@ public class UI_Main : BaseView
                 GameData.Level++;
 
                 UmengManager._Ins.setPlayerLevel(GameData.Level + 1);
-                UI_Manager._Ins.ShowLevelUp(new Callback(LevelUp));
+                UI_Manager._Ins.ShowLevelUp(LevelUp);
 
                 Vector3 Tmp = ScrollbarBack.transform.localPosition;
                 Tmp.x = -235 + (LevelScroll.size * 485);
@@ -581,14 +581,14 @@ public class UI_Main : BaseView
 
         ColorTmp = PerfcetColor;
         ColorTmp.a = 0;
-        GetTextArray[0].GetComponent<Text>().color = ColorTmp;
+        GetTextArray[0].color = ColorTmp;
 
         ColorTmp = BounceColor;
         ColorTmp.a = 0;
-        GetTextArray[1].GetComponent<Text>().color = new Color32(254, 233, 1, 0);
+        GetTextArray[1].color = new Color32(254, 233, 1, 0);
         ColorTmp = AddScoreColor;
         ColorTmp.a = 0;
-        GetTextArray[2].GetComponent<Text>().color = new Color32(254, 233, 1, 0);
+        GetTextArray[2].color = new Color32(254, 233, 1, 0);
 
         // A single perfect reads "Perfect!", and a streak shows its count.
         if (GameData.Perfect > 0)
@@ -606,8 +606,8 @@ public class UI_Main : BaseView
 
             Color ColorTmp1 = PerfcetColor;
             ColorTmp1.a = 0;
-            Tween FadeInTween = DOTween.To(() => GetTextArray[0].GetComponent<Text>().color, x => GetTextArray[0].GetComponent<Text>().color = x, PerfcetColor, (0.3f));//淡入
-            Tween FadeOUTween = DOTween.To(() => GetTextArray[0].GetComponent<Text>().color, x => GetTextArray[0].GetComponent<Text>().color = x, ColorTmp1, 0.2f);//淡出
+            Tween FadeInTween = DOTween.To(() => GetTextArray[0].color, x => GetTextArray[0].color = x, PerfcetColor, 0.3f);//淡入
+            Tween FadeOUTween = DOTween.To(() => GetTextArray[0].color, x => GetTextArray[0].color = x, ColorTmp1, 0.2f);//淡出
 
 
 
@@ -637,8 +637,8 @@ public class UI_Main : BaseView
         BounceColorTmp.a = 0;
         GetTextArray[2].text = "+" + Score;
         Tween BounceRiseTween = three.DOLocalMove(Vector3.up * 50, 0.3f);//上移
-        Tween BounceFadeInTween = DOTween.To(() => GetTextArray[2].GetComponent<Text>().color, x => GetTextArray[2].GetComponent<Text>().color = x, AddScoreColor, (0.3f));//淡入
-        Tween BounceFadeOUTween = DOTween.To(() => GetTextArray[2].GetComponent<Text>().color, x => GetTextArray[2].GetComponent<Text>().color = x, BounceColorTmp, 0.2f);//淡出
+        Tween BounceFadeInTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, AddScoreColor, 0.3f);//淡入
+        Tween BounceFadeOUTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, BounceColorTmp, 0.2f);//淡出
 
 
         //先上移，再淡入，再淡出

@@ -30,7 +30,7 @@ public class UI_Manager : MonoBehaviour {
 	public void LoadALLUI(){
 		BaseView [] baseViewList = Resources.LoadAll<BaseView> ("perfab/UI/");
 		for (int i = 0; i < baseViewList.Length; i++) {
-			BaseView go = Instantiate (baseViewList [i]) as BaseView;
+			BaseView go = Instantiate (baseViewList [i]);
 			go.transform.parent = this.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;
@@ -54,7 +54,7 @@ public class UI_Manager : MonoBehaviour {
 			// This path differs in case from the one in LoadALLUI, so lazy loading depends on how
 			// the platform treats case in Resources paths.
 			BaseView prefab = Resources.Load<BaseView> ("Perfab/UI/" + UIname);
-			BaseView go = prefab != null ? Instantiate (prefab) as BaseView : null;
+			BaseView go = prefab != null ? Instantiate (prefab) : null;
 			if (go != null) {
 				go.transform.parent = this.transform;
 				go.transform.localPosition = Vector3.zero;

@@ -124,7 +124,7 @@ public class UI_Ofen : BaseView {
 			// match, each is unlocked and saved, but the image shows the last one.
 			if (GameData.BallRoleList[i].Condition == "Level" && GameData.BallRoleList[i].IsOpne == 0 && GameData.BallRoleList[i].ConditionNum == GameData.Level + 1) {
 				// Sprite names are built from the ball ID plus one, so ID 2 loads "qiu03".
-				LVGift_Image.sprite = Instantiate (Resources.Load<Sprite> ("Sprite/UI1/qiu0" + (GameData.BallRoleList[i].ID + 1))) as Sprite;
+				LVGift_Image.sprite = Instantiate (Resources.Load<Sprite> ("Sprite/UI1/qiu0" + (GameData.BallRoleList[i].ID + 1)));
 				GameData.BallRoleList[i].IsOpne = 1;
 				ConfigLoad.WriteRoleGameData ();
 				IsNewGift = true;
