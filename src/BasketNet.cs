@@ -206,7 +206,7 @@ public class BasketNet : MonoBehaviour
             m_ObjAni.Update(0f);
             m_ObjAni.speed = 1f;
             nNet.transform.localScale = Vector3.one;
-            var dd = transform.DOLocalRotate(Vector3.zero, 0.25f);
+            transform.DOLocalRotate(Vector3.zero, 0.25f);
             Player._Ins.ErrorTouch.SetActive(false);
         }
         else

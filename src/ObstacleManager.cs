@@ -195,7 +195,7 @@ public class ObstacleManager : MonoBehaviour
 
 
 
-                Tween tween = Obstacle_List[2].transform.DOLocalMoveX(0, 2f).SetLoops(-1, LoopType.Yoyo);
+                Obstacle_List[2].transform.DOLocalMoveX(0, 2f).SetLoops(-1, LoopType.Yoyo);
 
                 break;
             case 17:
@@ -212,7 +212,7 @@ public class ObstacleManager : MonoBehaviour
                 Obstacle_List[1].localScale = new Vector3(0.5f, 0.5f, 0f);
                 Obstacle_List[1].gameObject.SetActive(true);
                 // Moves between the set y and 1 unit above it.
-                Tween tween2 = Obstacle_List[1].transform.DOLocalMoveY(BasketBall.y + 1, 2f).SetLoops(-1, LoopType.Yoyo);
+                Obstacle_List[1].transform.DOLocalMoveY(BasketBall.y + 1, 2f).SetLoops(-1, LoopType.Yoyo);
 
 
                 break;

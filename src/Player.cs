@@ -596,9 +596,8 @@ public class Player : MonoBehaviour {
 	{
 		if(ObstacleObj!=null)
 		{
-			GameObject vOB = ObstacleObj;
 			ObstacleObj.transform.GetComponent<ObStacleBox> ().DOkill ();
-			Destroy (vOB);
+			Destroy (ObstacleObj);
 			ObstacleObj = null;
 		}
 	}
@@ -630,10 +629,9 @@ public class Player : MonoBehaviour {
 
 	}
 
-	Vector3 NewPosition(SpecialItem nList)
+	Vector3 NewPosition(SpecialItem nData)
 	{
 		Vector3 vVec3 = Vector3.zero;
-		SpecialItem nData = nList;
 		float aX = 0;
 		float aY = 0;
 		float vTemp = 0;
@@ -879,7 +877,7 @@ public class Player : MonoBehaviour {
         // The track line sits 0.2 below the hoop so it draws under it.
         nMoveLine.transform.localPosition = vVec4;
         NextBasket.transform.localPosition = vVec3;
-        var tween = NextBasket.transform.DOLocalMoveX(Mx, 3).SetEase(Ease.Linear).SetLoops(-1,LoopType.Yoyo);
+        NextBasket.transform.DOLocalMoveX(Mx, 3).SetEase(Ease.Linear).SetLoops(-1,LoopType.Yoyo);
         nMoveLine.Transverse_MoveLine(-1.5f, 1.5f);
         nMoveLine.gameObject.SetActive(true);
     }
@@ -893,7 +891,7 @@ public class Player : MonoBehaviour {
         vVec3.y = vVec3.y - 1.5f;
         nMoveLine.transform.localPosition = NextBasket.transform.localPosition;
         NextBasket.transform.localPosition = vVec3;
-        var tween = NextBasket.transform.DOLocalMoveY(Mx, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        NextBasket.transform.DOLocalMoveY(Mx, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         nMoveLine.Longitudinal_MoveLine(-1.5f, 1.5f);
         nMoveLine.gameObject.SetActive(true);
     }
