@@ -205,8 +205,8 @@ public class ConfigLoad : MonoBehaviour
     {
         // The file is an array; each entry overwrites the rates and appends to the spacing lists,
         // so a second entry would add spacing entries twice.
-        JsonArray FilerWater = DataManagerDeserializeArray("config/BasicConfig");
-        foreach (var Item in FilerWater)
+        JsonArray ConfigData = DataManagerDeserializeArray("config/BasicConfig");
+        foreach (var Item in ConfigData)
         {
             var TmpItem = Item as JsonObject;
             GameData.BasicRate      = TmpItem.GetFloat("Basic_Rate");
@@ -244,9 +244,9 @@ public class ConfigLoad : MonoBehaviour
 
     private static void InitBallRole()
     {
-        JsonArray FilerWater = DataManagerDeserializeArray("config/BallRole");
+        JsonArray ConfigData = DataManagerDeserializeArray("config/BallRole");
         List<Role> BallRoleList = new List<Role>();
-        foreach (var Item in FilerWater)
+        foreach (var Item in ConfigData)
         {
             var TmpItem   = Item as JsonObject;
             var TmpRole   = new Role();
@@ -269,9 +269,9 @@ public class ConfigLoad : MonoBehaviour
 
     private static void InitThemeRole()
     {
-        JsonArray FilerWater = DataManagerDeserializeArray("config/ThemeRole");
-        List<Role> BallRoleList = new List<Role>();
-        foreach (var Item in FilerWater)
+        JsonArray ConfigData = DataManagerDeserializeArray("config/ThemeRole");
+        List<Role> ThemeRoleList = new List<Role>();
+        foreach (var Item in ConfigData)
         {
             var TmpItem = Item as JsonObject;
             var TmpRole = new Role();
@@ -285,23 +285,23 @@ public class ConfigLoad : MonoBehaviour
             {
                 TmpRole.IsOpne = 1;
             }
-            BallRoleList.Add(TmpRole);
+            ThemeRoleList.Add(TmpRole);
         }
-        GameData.ThemeRoleList = BallRoleList;
+        GameData.ThemeRoleList = ThemeRoleList;
     }
 
 
     private static void InitSpecialItem()
     {
-        JsonObject FilerWater = DataManagerDeserializeObject("config/Special_Items");
+        JsonObject ConfigData = DataManagerDeserializeObject("config/Special_Items");
         List<SpecialItem> SpecialItem_List = new List<SpecialItem>();
 
         // Item types are read as Type1, Type2, ... and stop at the first missing number, so a gap
         // hides every later type.
         int i = 1;
-        while(FilerWater.ContainsKey("Type"+ i))
+        while(ConfigData.ContainsKey("Type"+ i))
         {
-            var TmpItem     = FilerWater["Type"+i] as JsonObject;
+            var TmpItem     = ConfigData["Type"+i] as JsonObject;
             var TmpSpecialItem    = new SpecialItem();
             // ID is the position in that sequence, starting at 1.
             TmpSpecialItem.ID     = i;
@@ -346,58 +346,58 @@ public class ConfigLoad : MonoBehaviour
     }
     private static void InitLanguge()
     {
-        JsonArray FilerWater = DataManagerDeserializeArray("config/Languge");
+        JsonArray ConfigData = DataManagerDeserializeArray("config/Languge");
         List<LanguageType> LanguagerList = new List<LanguageType>();
-        foreach (var Item in FilerWater)
+        foreach (var Item in ConfigData)
         {
             var TmpItem = Item as JsonObject;
-            var TmpPoint = new LanguageType();
-            TmpPoint.LANGUGE  = TmpItem.GetString("LANGUGE");
-            TmpPoint.PAUSED   = TmpItem.GetString("PAUSED");
-            TmpPoint.MAINMENU = TmpItem.GetString("MAINMENU");
-            TmpPoint.RESUME   = TmpItem.GetString("RESUME");
-            TmpPoint.SETTINGS = TmpItem.GetString("SETTINGS");
-            TmpPoint.SOUNDS   = TmpItem.GetString("SOUNDS");
-            TmpPoint.VIBRATION = TmpItem.GetString("VIBRATION");
-            TmpPoint.ON = TmpItem.GetString("ON");
-            TmpPoint.OFF = TmpItem.GetString("OFF");
+            var TmpLanguage = new LanguageType();
+            TmpLanguage.LANGUGE  = TmpItem.GetString("LANGUGE");
+            TmpLanguage.PAUSED   = TmpItem.GetString("PAUSED");
+            TmpLanguage.MAINMENU = TmpItem.GetString("MAINMENU");
+            TmpLanguage.RESUME   = TmpItem.GetString("RESUME");
+            TmpLanguage.SETTINGS = TmpItem.GetString("SETTINGS");
+            TmpLanguage.SOUNDS   = TmpItem.GetString("SOUNDS");
+            TmpLanguage.VIBRATION = TmpItem.GetString("VIBRATION");
+            TmpLanguage.ON = TmpItem.GetString("ON");
+            TmpLanguage.OFF = TmpItem.GetString("OFF");
           
             // This key holds a space ("NEW BEST") unlike the field name.
-            TmpPoint.NEWBEST = TmpItem.GetString("NEW BEST");
-            TmpPoint.BESTSCORE = TmpItem.GetString("BESTSCORE");
-            TmpPoint.DRAGIT = TmpItem.GetString("DRAGIT");
-            TmpPoint.TrickShots = TmpItem.GetString("TrickShots");
-            TmpPoint.NoNow = TmpItem.GetString("NoNow");
-            TmpPoint.OK    = TmpItem.GetString("OK");
+            TmpLanguage.NEWBEST = TmpItem.GetString("NEW BEST");
+            TmpLanguage.BESTSCORE = TmpItem.GetString("BESTSCORE");
+            TmpLanguage.DRAGIT = TmpItem.GetString("DRAGIT");
+            TmpLanguage.TrickShots = TmpItem.GetString("TrickShots");
+            TmpLanguage.NoNow = TmpItem.GetString("NoNow");
+            TmpLanguage.OK    = TmpItem.GetString("OK");
 
-            TmpPoint.Continue    = TmpItem.GetString("Continue");
+            TmpLanguage.Continue    = TmpItem.GetString("Continue");
            
-            TmpPoint.LEVEL       = TmpItem.GetString("LEVEL");
-            TmpPoint.TIMES       = TmpItem.GetString("TIMES");
-            TmpPoint.DUNK         = TmpItem.GetString("DUNK");
-            TmpPoint.PERFECT     = TmpItem.GetString("PERFECT");
-            TmpPoint.BOUNCE      = TmpItem.GetString("BOUNCE");
-            TmpPoint.BEST        = TmpItem.GetString("BEST");
-            LanguagerList.Add(TmpPoint);
+            TmpLanguage.LEVEL       = TmpItem.GetString("LEVEL");
+            TmpLanguage.TIMES       = TmpItem.GetString("TIMES");
+            TmpLanguage.DUNK         = TmpItem.GetString("DUNK");
+            TmpLanguage.PERFECT     = TmpItem.GetString("PERFECT");
+            TmpLanguage.BOUNCE      = TmpItem.GetString("BOUNCE");
+            TmpLanguage.BEST        = TmpItem.GetString("BEST");
+            LanguagerList.Add(TmpLanguage);
         }
 
         GameData.Language_List = LanguagerList;
     }
     private static void InitLevel()
     {
-        JsonArray FilerWater = DataManagerDeserializeArray("config/Level");
-        List<LevelClass> LanguagerList = new List<LevelClass>();
-        foreach (var Item in FilerWater)
+        JsonArray ConfigData = DataManagerDeserializeArray("config/Level");
+        List<LevelClass> LevelList = new List<LevelClass>();
+        foreach (var Item in ConfigData)
         {
             var TmpItem = Item as JsonObject;
-            var TmpPoint = new LevelClass();
-            TmpPoint.Level = TmpItem.GetInt("Level");
-            TmpPoint.NextLevelPoint = TmpItem.GetFloat("NextLevelPoint");
-            TmpPoint.Pic_ID = TmpItem.GetInt("BG_Pic");
-            LanguagerList.Add(TmpPoint);
+            var TmpLevel = new LevelClass();
+            TmpLevel.Level = TmpItem.GetInt("Level");
+            TmpLevel.NextLevelPoint = TmpItem.GetFloat("NextLevelPoint");
+            TmpLevel.Pic_ID = TmpItem.GetInt("BG_Pic");
+            LevelList.Add(TmpLevel);
         }
 
-        GameData.Level_List = LanguagerList;
+        GameData.Level_List = LevelList;
     }
 
     private static JsonObject DataManagerDeserializeObject(string path)

@@ -886,12 +886,12 @@ public class Player : MonoBehaviour {
     {
         // Same as the sideways case, but the swing is ±1.5 on Y and the line stays level with the
         // hoop's centre.
-        float Mx = NextBasket.transform.localPosition.y + 1.5f;
+        float My = NextBasket.transform.localPosition.y + 1.5f;
         Vector3 vVec3 = NextBasket.transform.localPosition;
         vVec3.y = vVec3.y - 1.5f;
         nMoveLine.transform.localPosition = NextBasket.transform.localPosition;
         NextBasket.transform.localPosition = vVec3;
-        NextBasket.transform.DOLocalMoveY(Mx, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        NextBasket.transform.DOLocalMoveY(My, 3).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         nMoveLine.Longitudinal_MoveLine(-1.5f, 1.5f);
         nMoveLine.gameObject.SetActive(true);
     }

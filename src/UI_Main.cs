@@ -633,19 +633,19 @@ public class UI_Main : BaseView
         }
 
 
-        Color BounceColorTmp = AddScoreColor;
-        BounceColorTmp.a = 0;
+        Color AddScoreColorTmp = AddScoreColor;
+        AddScoreColorTmp.a = 0;
         GetTextArray[2].text = "+" + Score;
-        Tween BounceRiseTween = three.DOLocalMove(Vector3.up * 50, 0.3f);//上移
-        Tween BounceFadeInTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, AddScoreColor, 0.3f);//淡入
-        Tween BounceFadeOUTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, BounceColorTmp, 0.2f);//淡出
+        Tween ScoreRiseTween = three.DOLocalMove(Vector3.up * 50, 0.3f);//上移
+        Tween ScoreFadeInTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, AddScoreColor, 0.3f);//淡入
+        Tween ScoreFadeOUTween = DOTween.To(() => GetTextArray[2].color, x => GetTextArray[2].color = x, AddScoreColorTmp, 0.2f);//淡出
 
 
         //先上移，再淡入，再淡出
-        ShowGetScoreSequence.Join(BounceRiseTween);
-        ShowGetScoreSequence.Join(BounceFadeInTween);
+        ShowGetScoreSequence.Join(ScoreRiseTween);
+        ShowGetScoreSequence.Join(ScoreFadeInTween);
         ShowGetScoreSequence.AppendInterval(0.1f);
-        ShowGetScoreSequence.Append(BounceFadeOUTween);
+        ShowGetScoreSequence.Append(ScoreFadeOUTween);
     }
 
     /// <summary>

@@ -56,28 +56,28 @@ public class UmengManager : MonoBehaviour
     /// <summary>
     ///开始篮子事件
     /// </summary>
-    /// <param name="BasketNetID">网络ID</param>
-    public void StartSpecialBasket(string BasketNetID)
+    /// <param name="BasketType">篮子类型</param>
+    public void StartSpecialBasket(string BasketType)
     {
-        // The basket network ID is reported as a level name; start, fail and finish need the same
-        // ID to be matched as one attempt.
-        Umeng.GA.StartLevel(BasketNetID);
+        // The hoop type is reported as a level name; start, fail and finish need the same type to
+        // be matched as one attempt.
+        Umeng.GA.StartLevel(BasketType);
     }
     /// <summary>
     ///失败篮子事件
     /// </summary>
-    /// <param name="BasketNetID">网络ID</param>
-    public void FailSpecialBasket(string BasketNetID)
+    /// <param name="BasketType">篮子类型</param>
+    public void FailSpecialBasket(string BasketType)
     {
-        Umeng.GA.FailLevel(BasketNetID);
+        Umeng.GA.FailLevel(BasketType);
     }
     /// <summary>
     ///完成篮子事件
     /// </summary>
-    /// <param name="BasketNetID">网络ID</param>
-    public void FinishSpecialBasket(string BasketNetID)
+    /// <param name="BasketType">篮子类型</param>
+    public void FinishSpecialBasket(string BasketType)
     {
-        Umeng.GA.FinishLevel(BasketNetID);
+        Umeng.GA.FinishLevel(BasketType);
     }
 
     //设置用户等级
