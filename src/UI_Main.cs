@@ -85,7 +85,7 @@ public class UI_Main : BaseView
 
         nScore = transform.Find("GameBack/Score").GetComponent<Text>();
         GetTextParent = transform.Find("GetScore");
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GetTextArray.Length; i++)
         {
             // The popup texts are children named "0", "1" and "2". They start fully transparent so
             // nothing shows until a fade-in.
