@@ -150,7 +150,7 @@ public class PlayTests
         Assert.Equal("3", Play.Text("UI_Manager/UI_Main/Level/NextLevel/Text"));
         Assert.Equal("BG1", GameHost.Find("BGManager/BG").GetComponent<SpriteRenderer>().sprite.name);
 
-        // Special hoops now come from the reached level's items, not from the next level's.
+        // Special hoops come from the reached level's items, not from the next level's.
         Random.InitState(1);
         var types = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 4; i++)

@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Start-up, the pause screen and the four mended faults, through the start's scene.
+/// Start-up, the pause screen, settings kept across a restart, the aim dots and the frame rate, through
+/// the start's scene.
 /// </summary>
 public class StartTests
 {
