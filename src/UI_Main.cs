@@ -583,11 +583,7 @@ public class UI_Main : BaseView
         ColorTmp.a = 0;
         GetTextArray[0].color = ColorTmp;
 
-        ColorTmp = BounceColor;
-        ColorTmp.a = 0;
         GetTextArray[1].color = new Color32(254, 233, 1, 0);
-        ColorTmp = AddScoreColor;
-        ColorTmp.a = 0;
         GetTextArray[2].color = new Color32(254, 233, 1, 0);
 
         // A single perfect reads "Perfect!", and a streak shows its count.
