@@ -77,7 +77,7 @@ public class AimLine : MonoBehaviour {
                 y = velocity.y * Time - DefiniteNumber * Gravity * Time * Time;
 
             }
-            AimLineList[i].transform.localPosition = new Vector3(x, y, 0); ;
+            AimLineList[i].transform.localPosition = new Vector3(x, y, 0);
         }
     }
 }
